@@ -1,0 +1,50 @@
+namespace book
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+	/// <summary>
+	/// 错误处理页
+	/// </summary>
+	public class Error : System.Web.UI.Page
+	{
+		protected System.Web.UI.HtmlControls.HtmlGenericControl mess;
+		
+		#region 页面装载处理
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			System.Web.Security.FormsAuthentication.SignOut();
+			if(Request.Params["error"]!=null)
+			{
+				mess.InnerHtml = HttpUtility.HtmlEncode(Request.Params["error"]);
+				mess.InnerHtml += "<br>请<a href='/'>返回主页</a>";
+			}
+		}
+		#endregion 
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+	}
+
+	
+}

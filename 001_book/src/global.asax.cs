@@ -1,0 +1,49 @@
+namespace book {
+	using System;
+	using System.Web;
+	using System.Web.SessionState;
+
+	public class Global : System.Web.HttpApplication {
+		public Global() {
+			InitializeComponent();
+		}	
+		
+		protected void Application_Start(Object sender, EventArgs e) {
+
+		}
+ 
+		protected void Session_Start(Object sender, EventArgs e) {
+			Session["AnonUID"] = null;
+			Session["booksuper"]=false;
+		}
+
+		protected void Application_BeginRequest(Object sender, EventArgs e) {
+
+		}
+
+		protected void Application_EndRequest(Object sender, EventArgs e) {
+
+		}
+
+		protected void Application_AuthenticateRequest(Object sender, EventArgs e) {
+
+		}
+
+		protected void Application_Error(Object sender, EventArgs e) {
+		}
+
+		protected void Session_End(Object sender, EventArgs e) {
+			Session["AnonUID"] = null;
+			Session["booksuper"]=false;
+		}
+
+		protected void Application_End(Object sender, EventArgs e) {
+
+		}
+			
+		#region Web 窗体设计器生成的代码
+		private void InitializeComponent() {    
+		}
+		#endregion
+	}
+}

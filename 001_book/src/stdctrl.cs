@@ -1,0 +1,10 @@
+namespace book
+{
+    public class stdctrl
+    {
+        public stdctrl()
+        {
+        }
+    }
+
+}

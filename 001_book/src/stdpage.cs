@@ -1,0 +1,9 @@
+namespace book
+{
+    public class stdpage
+    {
+        public stdpage()
+        {
+        }
+    }
+}
