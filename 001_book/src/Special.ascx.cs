@@ -26,6 +26,7 @@ namespace book
 			if(Application["hotbook"]!=null && Application["hotbook"].ToString().Length>0) productcode=Application["hotbook"].ToString();
 			
 			DataSet ds = productsdb.GetProduct(productcode);
+			if (ds.Tables[0].Rows.Count == 0) { Visible = false; return; }
 			
 			//上传图片的路径
 			ProductImageURL.Src=Context.Request.ApplicationPath + "/images/"+ (string)ds.Tables[0].Rows[0]["ProductImageURL"];
