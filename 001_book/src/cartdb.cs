@@ -115,6 +115,13 @@ namespace book
     }
 
     public void ResetShoppingCart(string currentShopperName) {
+        string strSQL = "Delete ShoppingCarts where CustomerName=@customerName and BillNo=123456789";
+        SqlConnection dbConnection = new SqlConnection(m_ConnectionString);
+        SqlCommand dbCommand = new SqlCommand(strSQL, dbConnection);
+        dbCommand.Parameters.AddWithValue("@customerName", currentShopperName ?? "");
+        dbCommand.Connection.Open();
+        dbCommand.ExecuteNonQuery();
+        dbCommand.Connection.Close();
     }
 
     // Return the database item indicated by productCode

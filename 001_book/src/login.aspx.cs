@@ -61,7 +61,8 @@ namespace book
 			cartdb cardb = new cartdb(getConnStr());
 			if (mudb.ValidateLogin(UserName.Text, Password.Text)) 
 			{
-				cardb.MigrateShoppingCartItems(Session["AnonUID"].ToString(), UserName.Text);
+				if (Session["AnonUID"] != null)
+					cardb.MigrateShoppingCartItems(Session["AnonUID"].ToString(), UserName.Text);
 				Session.Timeout=30;
 				System.Web.Security.FormsAuthentication.RedirectFromLoginPage
 					(UserName.Text, Persist.Checked);

@@ -17,7 +17,7 @@ public class Site
     public string Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(Url, path)));
 
     // Posts the current page's form: its inputs as a browser would, then the given fields; a field whose name is not
-    // on the page is taken as the end of a control's name ("Quantity" for "MyList$ctl00$Quantity").
+    // on the page and holds no '$' is taken as the end of a control's name ("Quantity" for "MyList$ctl00$Quantity").
     // A target (the end of a control's name) is sent as __EVENTTARGET, as a link button or a postback list does.
     public string Post(string target = "", (string Name, string Value)[] fields = null, (string Name, string File, byte[] Data)? upload = null)
     {
@@ -39,7 +39,7 @@ public class Site
             form[area.Groups[1].Value] = WebUtility.HtmlDecode(area.Groups[2].Value.TrimStart('\r', '\n'));
         form["__EVENTTARGET"] = target == "" ? "" : Name(target);
         foreach (var (name, value) in fields ?? [])
-            form[form.ContainsKey(name) ? name : Name(name)] = value;
+            form[form.ContainsKey(name) || name.Contains('$') ? name : Name(name)] = value;
 
         HttpContent content;
         if (upload is var (field, file, data))
