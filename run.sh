@@ -35,8 +35,7 @@ wait_port() {
 dotnet stubs/sqlserver/bin/Debug/net10.0/sqlserver.dll .run/book.db 001_book/db/schema.sql 001_book/db/seed.sql &
 pids+=($!)
 wait_port 1433
-export LANG=zh_CN.UTF-8
-fastcgi-mono-server4 /applications=/book:"$root/001_book/src" /socket=tcp:127.0.0.1:9001 >.run/fastcgi.log 2>&1 &
+LANG=zh_CN.UTF-8 fastcgi-mono-server4 /applications=/book:"$root/001_book/src" /socket=tcp:127.0.0.1:9001 >.run/fastcgi.log 2>&1 &
 pids+=($!)
 nginx -p "$root/.run/" -c "$root/001_book/nginx.conf" &
 pids+=($!)
@@ -44,7 +43,10 @@ wait_port 9001
 wait_port 8080
 
 if [ "$mode" = test ]; then
-    dotnet test tests/Book.Tests --no-build -v q -nologo
+    status=0
+    dotnet test tests/Book.Tests --no-build -v q -nologo --logger "trx;LogFileName=$root/.run/tests.trx" || status=$?
+    grep -o '<Counters [^>]*' .run/tests.trx | sed -E 's/.* passed="([0-9]+)" failed="([0-9]+)".*/\1 passed, \2 failed/'
+    exit $status
 else
     echo "http://127.0.0.1:8080/book/index.aspx"
     wait
