@@ -188,6 +188,7 @@ namespace book
 					filename=filename.Replace(":","");
 					filename=filename.Replace("-","");
 					filename=filename.Replace(" ","");
+					filename=filename.Replace("/","");
 					System.Random rd=new Random();
 					filename=filename+rd.Next(1000);
 					filename=filename+"."+newsimage.PostedFile.FileName.Substring(newsimage.PostedFile.FileName.Length-3);

@@ -47,7 +47,7 @@ namespace book {
 
 		private void btnLogin_Click(object sender, System.EventArgs e)
 		{
-			string connectionString="uid=DB_USER;pwd=DB_PASSWORD;database=DB_NAME;server=db.example";
+			string connectionString=System.Configuration.ConfigurationSettings.AppSettings["connectionString"];
 			SqlConnection connection = new SqlConnection(connectionString);
 			string selectSql="select rank from studyuser where username=@username and userpwd=@userpwd";
 			SqlCommand myCommand = new SqlCommand(selectSql,connection);

@@ -25,7 +25,7 @@ public class ShoppingTests
 
     static string UserName(Site site) => Regex.Match(site.Html, @"退出 ?\((\w+)\)").Groups[1].Value;
 
-    static Site CheckedOut()
+    internal static Site CheckedOut()
     {
         var site = new Site();
         site.Get("ShoppingCart.aspx?ProductCode=C002");
