@@ -5,14 +5,22 @@ namespace Book.Tests;
 
 public class ShoppingTests
 {
-    // A visitor who registered a new account (and so is signed in), starting from the given page.
-    internal static Site SignedUp(string returnUrl = "index.aspx")
+    // Fills in and posts the registration form on the visitor's current page; returns the new account's name.
+    static string Register(Site site)
     {
-        var site = new Site();
-        site.Get("Register.aspx?ReturnUrl=" + Uri.EscapeDataString(returnUrl));
         var name = "u" + Guid.NewGuid().ToString("N")[..10];
         site.Post(fields: [("emailAddr", name), ("Password", "pw"), ("ConfirmPassword", "pw"), ("Button1", "注册")]);
-        return site;
+        return name;
+    }
+
+    // A visitor who registered a new account from the header's way in, and so is signed in.
+    static (Site, string) SignedUp()
+    {
+        var site = new Site();
+        site.Get("Register.aspx");
+        var name = Register(site);
+        Assert.EndsWith("/book/index.aspx", site.Url.AbsolutePath);
+        return (site, name);
     }
 
     static Site SignedIn(string name)
@@ -23,8 +31,7 @@ public class ShoppingTests
         return site;
     }
 
-    static string UserName(Site site) => Regex.Match(site.Html, @"退出 ?\((\w+)\)").Groups[1].Value;
-
+    // A new shopper with a book in the cart who checked out, was sent to login, registered there and came back.
     internal static Site CheckedOut()
     {
         var site = new Site();
@@ -32,8 +39,7 @@ public class ShoppingTests
         site.Post(fields: [("Button2", "结算")]);
         Assert.Contains("login.aspx?ReturnUrl=", site.Url.ToString());
         site.Get(WebUtility.HtmlDecode(Regex.Match(site.Html, @"id=""RegisterUser"" href=""([^""]+)""").Groups[1].Value));
-        var name = "u" + Guid.NewGuid().ToString("N")[..10];
-        site.Post(fields: [("emailAddr", name), ("Password", "pw"), ("ConfirmPassword", "pw"), ("Button1", "注册")]);
+        Register(site);
         Assert.EndsWith("/book/secure/Checkout.aspx", site.Url.AbsolutePath);
         return site;
     }
@@ -59,7 +65,7 @@ public class ShoppingTests
     [Fact]
     public void LoginMovesTheAnonymousCartAndRefusesAWrongPassword()
     {
-        var name = UserName(SignedUp());
+        var (_, name) = SignedUp();
         var site = new Site();
         site.Get("ShoppingCart.aspx?ProductCode=L001");
         site.Get("login.aspx?ReturnUrl=%2fbook%2fShoppingCart.aspx");
@@ -76,7 +82,7 @@ public class ShoppingTests
     [Fact]
     public void RegisterRefusesAnExistingNameAndMismatchedPasswords()
     {
-        var name = UserName(SignedUp());
+        var (_, name) = SignedUp();
         var site = new Site();
         site.Get("Register.aspx");
         site.Post(fields: [("emailAddr", name), ("Password", "pw"), ("ConfirmPassword", "pw"), ("Button1", "注册")]);
@@ -147,8 +153,7 @@ public class ShoppingTests
     [Fact]
     public void AbandonEmptiesTheCartAndSignsOut()
     {
-        var site = SignedUp();
-        var name = UserName(site);
+        var (site, name) = SignedUp();
         site.Get("ShoppingCart.aspx?ProductCode=L002");
         site.Get("index.aspx?Abandon=1");
         Assert.Contains("登录 / 注册", site.Get("index.aspx"));
@@ -158,8 +163,7 @@ public class ShoppingTests
     [Fact]
     public void HeaderSignOutEmptiesTheCartAndAnonymousLinkGoesToLogin()
     {
-        var site = SignedUp();
-        var name = UserName(site);
+        var (site, name) = SignedUp();
         site.Get("ShoppingCart.aspx?ProductCode=L002");
         site.Post("signInOutMsg");
         Assert.EndsWith("/book/index.aspx", site.Url.AbsolutePath);
