@@ -13,7 +13,7 @@
 <td><a href='details.aspx?ProductCode=<%# Server.UrlEncode(DataBinder.Eval(Container.DataItem, "ProductCode", "{0}")) %>'><%# DataBinder.Eval(Container.DataItem, "ProductName") %></a><br>
 <%# DataBinder.Eval(Container.DataItem, "ProductDescription") %><br>
 价格：<%# DataBinder.Eval(Container.DataItem, "UnitPrice", "{0:C}") %><br>
-<asp:ImageButton id="OrderButton" runat="server" ImageUrl="images/order.gif" CommandName="Order" OnCommand="OrderButton_Command" /></td></tr></table>
+<asp:ImageButton id="OrderButton" runat="server" CommandName="Order" OnCommand="OrderButton_Command" /></td></tr></table>
 </ItemTemplate>
 </asp:DataList>
 <uc:footer runat="server" />

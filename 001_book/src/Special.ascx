@@ -1,5 +1,5 @@
 <%@ Control Language="c#" Codebehind="Special.ascx.cs" AutoEventWireup="false" Inherits="book.Special" %>
-<table border="1" cellpadding="4"><tr><td colspan="2"><b>热门图书</b> <img id="sale" runat="server" src="images/sale.gif" alt="特价"></td></tr>
+<table border="1" cellpadding="4"><tr><td colspan="2"><b>热门图书</b> <img id="sale" runat="server" alt="特价"></td></tr>
 <tr><td><img id="ProductImageURL" runat="server" alt=""></td>
 <td><b><asp:Label id="ProductName" runat="server" /></b><br>
 <asp:Label id="ProductDescription" runat="server" /><br>

@@ -10,7 +10,7 @@
 <asp:DataList id="MyList" runat="server" OnItemCreated="DataList_ItemCreated">
 <ItemTemplate>
 <table><tr><td><img src='images/<%# DataBinder.Eval(Container.DataItem, "ProductImageURL") %>' alt=""></td>
-<td><img id="saleItem" runat="server" src="images/sale.gif" alt="特价"><br>
+<td><font id="saleItem" runat="server" color="red">特价</font><br>
 编号：<%# DataBinder.Eval(Container.DataItem, "ProductCode") %><br>
 简介：<%# DataBinder.Eval(Container.DataItem, "ProductDescription") %><br>
 开本：<%# DataBinder.Eval(Container.DataItem, "ProductSize") %><br>
