@@ -63,7 +63,6 @@
 <asp:Button id="AmountNo" runat="server" Text="返回" />
 <div id="amountmess" runat="server"></div>
 </div>
-<p><a href="bookadmin.aspx">返回订单管理</a></p>
 </form>
 </body>
 </html>

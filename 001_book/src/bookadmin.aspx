@@ -72,7 +72,6 @@
 <asp:Button id="AmountNo" runat="server" Text="返回" />
 <div id="amountmess" runat="server"></div>
 </div>
-<p><a href="bookadd.aspx">图书管理</a></p>
 </form>
 </body>
 </html>
