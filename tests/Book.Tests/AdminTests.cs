@@ -23,12 +23,12 @@ public class AdminTests
     // The postback target of the link with the given text in the grid row that the pattern finds.
     static string Link(Site site, string row) => Regex.Match(site.Html, @"__doPostBack\(&#39;([^&]+)&#39;,&#39;&#39;\)"">" + row).Groups[1].Value;
 
-    // Orders a book as a new shopper and returns the bill number that the confirmation shows.
-    static string Order()
+    // A new shopper who ordered a book and sees the confirmation.
+    static Site Ordered()
     {
         var site = ShoppingTests.CheckedOut();
         site.Post(fields: [("txtAddress", "a"), ("txtPostalcode", "1"), ("txtPhone", "2"), ("btnConfirm", "确认订单")]);
-        return Regex.Match(site.Html, @"订单号</td><td>(\d+)<").Groups[1].Value;
+        return site;
     }
 
     [Fact]
@@ -49,7 +49,7 @@ public class AdminTests
     [Fact]
     public void OrderAdminShowsTheDetailThenMarksPaidAndSent()
     {
-        var billNo = Order();
+        var billNo = Regex.Match(Ordered().Html, @"订单号</td><td>(\d+)<").Groups[1].Value;
         var site = Admin();
         while (!site.Html.Contains("<td>" + billNo + "</td>")) site.Post(Link(site, "&gt;"));
         site.Post(Regex.Match(site.Html, "<td>" + billNo + @"</td>.*?__doPostBack\(&#39;([^&]+)&#39;").Groups[1].Value);
@@ -75,9 +75,7 @@ public class AdminTests
         site.Post("lbCoNo");
         site.Post(fields: [("txtCoNo_Now", "654321"), ("btnSubmint_CoNo", "修改")]);
         Assert.Contains("修改成功！", site.Html);
-        var shopper = ShoppingTests.CheckedOut();
-        shopper.Post(fields: [("txtAddress", "a"), ("txtPostalcode", "1"), ("txtPhone", "2"), ("btnConfirm", "确认订单")]);
-        Assert.Contains("商户号</td><td>654321</td>", shopper.Html);
+        Assert.Contains("商户号</td><td>654321</td>", Ordered().Html);
     }
 
     [Fact]
