@@ -11,5 +11,12 @@ namespace book
           string connectionString = System.Configuration.ConfigurationSettings.AppSettings["connectionString"];
           return connectionString;
        }
+
+       // The return URL where it stays on this site, else the home page
+       public string LocalUrl(string url)
+       {
+          if (System.Uri.IsWellFormedUriString(url, System.UriKind.Relative) && !url.StartsWith("//")) return url;
+          return "/book/index.aspx";
+       }
     }
 }

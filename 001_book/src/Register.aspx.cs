@@ -66,7 +66,7 @@ namespace book
 				}
 
 				// Redirect to return url (if any)
-				Response.Redirect(ReturnUrl.Value);
+				Response.Redirect(LocalUrl(ReturnUrl.Value));
 
 			}
 

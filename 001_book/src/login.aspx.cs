@@ -64,8 +64,8 @@ namespace book
 				if (Session["AnonUID"] != null)
 					cardb.MigrateShoppingCartItems(Session["AnonUID"].ToString(), UserName.Text);
 				Session.Timeout=30;
-				System.Web.Security.FormsAuthentication.RedirectFromLoginPage
-					(UserName.Text, Persist.Checked);
+				System.Web.Security.FormsAuthentication.SetAuthCookie(UserName.Text, Persist.Checked);
+				Response.Redirect(LocalUrl(System.Web.Security.FormsAuthentication.GetRedirectUrl(UserName.Text, Persist.Checked)));
 			}
 			else
 			{

@@ -77,18 +77,24 @@ public class ShoppingTests
         Assert.Contains("退出 (" + name + ")", site.Html);
         Assert.Contains("唐诗选读", site.Html);
         Assert.Contains("退出 (" + name + ")", SignedIn(name).Get("index.aspx"));
+        var outside = new Site();
+        outside.Get("login.aspx?ReturnUrl=http%3a%2f%2fexample.com%2f");
+        outside.Post(fields: [("UserName", name), ("Password", "pw"), ("Button1", "登录")]);
+        Assert.EndsWith("/book/index.aspx", outside.Url.AbsolutePath);
     }
 
     [Fact]
-    public void RegisterRefusesAnExistingNameAndMismatchedPasswords()
+    public void RegisterRefusesAnExistingNameAndMismatchedPasswordsAndReturnsOnlyWithinTheSite()
     {
         var (_, name) = SignedUp();
         var site = new Site();
-        site.Get("Register.aspx");
+        site.Get("Register.aspx?ReturnUrl=http%3a%2f%2fexample.com%2f");
         site.Post(fields: [("emailAddr", name), ("Password", "pw"), ("ConfirmPassword", "pw"), ("Button1", "注册")]);
         Assert.Contains("此帐户已经存在！！", site.Html);
         site.Post(fields: [("emailAddr", name + "x"), ("Password", "pw"), ("ConfirmPassword", "other"), ("Button1", "注册")]);
         Assert.Contains("密码不匹配！！", site.Html);
+        Register(site);
+        Assert.EndsWith("/book/index.aspx", site.Url.AbsolutePath);
     }
 
     [Fact]
