@@ -5,6 +5,7 @@ namespace book
     using System.Web;
     using System.Data;
     using System.Data.SqlClient;
+    using System.Security.Cryptography;
 
     // This library contains the data acess classes for the
     // catalog site.
@@ -24,11 +25,13 @@ namespace book
         SqlConnection dbConnection = new SqlConnection(m_ConnectionString);
         SqlCommand dbCommand = new SqlCommand(strSQL, dbConnection);
         dbCommand.Parameters.AddWithValue("@customerName", customerName ?? "");
-        dbCommand.Parameters.AddWithValue("@password", password ?? "");
+        byte[] salt = new byte[16];
+        new RNGCryptoServiceProvider().GetBytes(salt);
+        dbCommand.Parameters.AddWithValue("@password", HashPassword(password ?? "", salt));
 
         dbCommand.Connection.Open();
-        dbCommand.ExecuteNonQuery();
-        dbCommand.Connection.Close();
+        try { dbCommand.ExecuteNonQuery(); }
+        finally { dbCommand.Connection.Close(); }
     }
 
     public bool UserExists(string customerName) {
@@ -59,8 +62,18 @@ namespace book
 
         if (myDataSet.Tables[0].Rows.Count < 1) return false;
 
-        return (string.Compare(password.Trim(), 
-                         ((string)myDataSet.Tables[0].Rows[0]["Password"]).Trim()) == 0);
+        string stored = ((string)myDataSet.Tables[0].Rows[0]["Password"]).Trim();
+        byte[] salt = new byte[16];
+        Array.Copy(Convert.FromBase64String(stored), salt, 16);
+        return (string.Compare(HashPassword(password, salt), stored) == 0);
+    }
+
+    // The salt, then the PBKDF2 hash of the trimmed password with that salt, in Base64
+    static string HashPassword(string password, byte[] salt) {
+        byte[] saltAndHash = new byte[36];
+        salt.CopyTo(saltAndHash, 0);
+        new Rfc2898DeriveBytes(password.Trim(), salt, 10000).GetBytes(20).CopyTo(saltAndHash, 16);
+        return Convert.ToBase64String(saltAndHash);
     }
     }
 }
