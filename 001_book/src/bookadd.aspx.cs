@@ -258,8 +258,8 @@ namespace book
 					insertCmd.Parameters.Add(new SqlParameter("@OnSale", colOnSale));
 
 					con.Open();
-					insertCmd.ExecuteNonQuery();
-					con.Close();
+					try { insertCmd.ExecuteNonQuery(); }
+					finally { con.Close(); }
 
 					wc.InnerHtml="<b>添加成功！</b>";
 					txtProductCode.Text="";
@@ -288,8 +288,8 @@ namespace book
 				insertCmd.Parameters.Add(new SqlParameter("@ProductType", txtCataAdd.Text));
 
 				insertConn.Open();
-				insertCmd.ExecuteNonQuery();
-				insertConn.Close();
+				try { insertCmd.ExecuteNonQuery(); }
+				finally { insertConn.Close(); }
 				txtCataAdd.Text="";
 		
 				//重新绑定ddlCata，以便增加的项立即生效
@@ -349,8 +349,8 @@ namespace book
 				myCommand.Parameters.Add("@ProductType", SqlDbType.NVarChar, 50).Value=colProductType;
 
 				myConnection.Open();
-				myCommand.ExecuteNonQuery();
-				myConnection.Close();
+				try { myCommand.ExecuteNonQuery(); }
+				finally { myConnection.Close(); }
 			}
 			catch (Exception x)
 			{
@@ -381,8 +381,8 @@ namespace book
 				SqlCommand myCommand = new SqlCommand("DELETE from Categories where id=" + Convert.ToInt32(colID), myConnection);
 
 				myConnection.Open();
-				myCommand.ExecuteNonQuery();
-				myConnection.Close();
+				try { myCommand.ExecuteNonQuery(); }
+				finally { myConnection.Close(); }
 
 				DetaGrid_bookcate.EditItemIndex = -1;
 				BindddlCate();
@@ -405,8 +405,8 @@ namespace book
 			SqlCommand myCommand = new SqlCommand("DELETE from Products where ProductID=" + Convert.ToInt32(colID), myConnection);
 
 			myConnection.Open();
-			myCommand.ExecuteNonQuery();
-			myConnection.Close();
+			try { myCommand.ExecuteNonQuery(); }
+			finally { myConnection.Close(); }
 
 			Datagrid_oldbookAdmin.EditItemIndex = -1;
 			this.BindDatagrid_oldbookAdmin();

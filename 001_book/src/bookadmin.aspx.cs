@@ -162,6 +162,7 @@ namespace book {
 						BindDatagrid_ShoppingCart(no,customerName);
 					}
 					catch{}
+					finally{con.Close();}
 
 				}
 				else

@@ -75,7 +75,8 @@ namespace book {
 				else
 					loginerr.InnerHtml="<font color='#660000' size=2>登录失败，请重试</font>";				
 			}
-			catch{}
+			catch{loginerr.InnerHtml="<font color='#660000' size=2>登录失败，请重试</font>";}
+			finally{connection.Close();}
 
 		}
 	}

@@ -63,8 +63,8 @@ namespace book
             dbCommand.Parameters.AddWithValue("@productCode", productCode ?? "");
             dbCommand.Parameters.AddWithValue("@customerName", customerName ?? "");
             dbCommand.Connection.Open();
-            dbCommand.ExecuteNonQuery();
-            dbCommand.Connection.Close();
+            try { dbCommand.ExecuteNonQuery(); }
+            finally { dbCommand.Connection.Close(); }
         }
     }
 
@@ -78,8 +78,8 @@ namespace book
         SqlCommand dbCommand = 
              new SqlCommand(strSQL, dbConnection);
         dbCommand.Connection.Open();
-        dbCommand.ExecuteNonQuery();
-        dbCommand.Connection.Close();
+        try { dbCommand.ExecuteNonQuery(); }
+        finally { dbCommand.Connection.Close(); }
     }
 
     public void MigrateShoppingCartItems(
@@ -96,8 +96,8 @@ namespace book
         dbCommand.Parameters.AddWithValue("@migrateShopperName", migrateShopperName ?? "");
         dbCommand.Parameters.AddWithValue("@currentShopperName", currentShopperName ?? "");
         dbCommand.Connection.Open();
-        dbCommand.ExecuteNonQuery();
-        dbCommand.Connection.Close();
+        try { dbCommand.ExecuteNonQuery(); }
+        finally { dbCommand.Connection.Close(); }
     }
 
     public void DeleteShoppingCartItem(int shoppingCartID) {
@@ -110,8 +110,8 @@ namespace book
         SqlCommand dbCommand = 
              new SqlCommand(strSQL, dbConnection);
         dbCommand.Connection.Open();
-        dbCommand.ExecuteNonQuery();
-        dbCommand.Connection.Close();
+        try { dbCommand.ExecuteNonQuery(); }
+        finally { dbCommand.Connection.Close(); }
     }
 
     public void ResetShoppingCart(string currentShopperName) {
@@ -120,8 +120,8 @@ namespace book
         SqlCommand dbCommand = new SqlCommand(strSQL, dbConnection);
         dbCommand.Parameters.AddWithValue("@customerName", currentShopperName ?? "");
         dbCommand.Connection.Open();
-        dbCommand.ExecuteNonQuery();
-        dbCommand.Connection.Close();
+        try { dbCommand.ExecuteNonQuery(); }
+        finally { dbCommand.Connection.Close(); }
     }
 
     // Return the database item indicated by productCode
@@ -180,8 +180,8 @@ namespace book
             SqlCommand dbCommand = new SqlCommand(strSQL, dbConnection);
             dbCommand.Parameters.AddWithValue("@customerName", CustomerName ?? "");
             dbCommand.Connection.Open();
-            dbCommand.ExecuteNonQuery();
-            dbCommand.Connection.Close();
+            try { dbCommand.ExecuteNonQuery(); }
+            finally { dbCommand.Connection.Close(); }
         }
     }
 }

@@ -58,11 +58,12 @@ namespace book
                 myCommand.CommandText = sqlupdate;
                 myCommand.Connection = myConnection;
                 myCommand.Connection.Open();
-                myCommand.ExecuteNonQuery();
-                myCommand.Connection.Close();
+                try { myCommand.ExecuteNonQuery(); }
+                finally { myCommand.Connection.Close(); }
             }
             else
             {
+                myCommand.Connection.Close();
                 // Create new order record
                 string strSQL = 
                    "INSERT INTO Orders(BillNo,CustomerName, Ordered, TotalValue,address,postalcode,phone,email,remark) values (" + 
@@ -83,8 +84,8 @@ namespace book
                 dbCommand.Parameters.AddWithValue("@remark", remark ?? "");
 
                 dbCommand.Connection.Open();
-                dbCommand.ExecuteNonQuery();
-                dbCommand.Connection.Close();
+                try { dbCommand.ExecuteNonQuery(); }
+                finally { dbCommand.Connection.Close(); }
             }
         }
 
@@ -97,8 +98,8 @@ namespace book
                      new SqlCommand(strSQL, dbConnection);
             dbCommand.Parameters.AddWithValue("@customerName", customerName ?? "");
             dbCommand.Connection.Open();
-            dbCommand.ExecuteNonQuery();
-            dbCommand.Connection.Close();
+            try { dbCommand.ExecuteNonQuery(); }
+            finally { dbCommand.Connection.Close(); }
         }
 
         public void UpdateOrderForCustomer(string customerName) {
@@ -110,8 +111,8 @@ namespace book
                  new SqlCommand(strSQL, dbConnection);
             dbCommand.Parameters.AddWithValue("@customerName", customerName ?? "");
             dbCommand.Connection.Open();
-            dbCommand.ExecuteNonQuery();
-            dbCommand.Connection.Close();
+            try { dbCommand.ExecuteNonQuery(); }
+            finally { dbCommand.Connection.Close(); }
         }
 
     }
