@@ -324,16 +324,15 @@ namespace book {
 
 						SqlCommand myCommand = new SqlCommand(updateSql,connection);			
 						connection.Open();
-						myCommand.ExecuteNonQuery();						
-						connection.Close();
-
-						BindDatagrid_orderinfo();
-						BindDatagrid_RepeaterOrder();
-						BindDatagrid_RepeaterSend();
+						try { myCommand.ExecuteNonQuery(); }
+						finally { connection.Close(); }
 					}
 					catch{}
 				}
 			}
+			BindDatagrid_orderinfo();
+			BindDatagrid_RepeaterOrder();
+			BindDatagrid_RepeaterSend();
 		}
 		private void btnSubmit_SendAdmin_Click(object sender, System.EventArgs e)
 		{
@@ -352,16 +351,15 @@ namespace book {
 
 						SqlCommand myCommand = new SqlCommand(updateSql,connection);			
 						connection.Open();
-						myCommand.ExecuteNonQuery();						
-						connection.Close();
-
-						BindDatagrid_orderinfo();
-						BindDatagrid_RepeaterOrder();
-						BindDatagrid_RepeaterSend();
+						try { myCommand.ExecuteNonQuery(); }
+						finally { connection.Close(); }
 					}
 					catch{}
 				}
 			}
+			BindDatagrid_orderinfo();
+			BindDatagrid_RepeaterOrder();
+			BindDatagrid_RepeaterSend();
 		}
 	}
 }

@@ -23,6 +23,9 @@ public class AdminTests
     // The postback target of the link with the given text in the grid row that the pattern finds.
     static string Link(Site site, string row) => Regex.Match(site.Html, @"__doPostBack\(&#39;([^&]+)&#39;,&#39;&#39;\)"">" + row).Groups[1].Value;
 
+    // The name of the check box in the row of the given bill in a list of orders; "" where the bill is not listed.
+    static string Check(Site site, string box, string billNo) => Regex.Match(site.Html, @"name=""([^""]+\$" + box + @")"" />\s*" + billNo).Groups[1].Value;
+
     // A new shopper who ordered a book and sees the confirmation.
     static Site Ordered()
     {
@@ -49,7 +52,8 @@ public class AdminTests
     [Fact]
     public void OrderAdminShowsTheDetailThenMarksPaidAndSent()
     {
-        var billNo = Regex.Match(Ordered().Html, @"订单号</td><td>(\d+)<").Groups[1].Value;
+        string[] bills = [.. new[] { Ordered(), Ordered() }.Select(order => Regex.Match(order.Html, @"订单号</td><td>(\d+)<").Groups[1].Value)];
+        var billNo = bills[0];
         var site = Admin();
         while (!site.Html.Contains("<td>" + billNo + "</td>")) site.Post(Link(site, "&gt;"));
         site.Post(Regex.Match(site.Html, "<td>" + billNo + @"</td>.*?__doPostBack\(&#39;([^&]+)&#39;").Groups[1].Value);
@@ -57,15 +61,13 @@ public class AdminTests
         Assert.Contains("<td>C002</td><td>ASP.NET网站开发</td><td>58</td><td>1</td>", site.Html);
 
         site.Post("lbOrder");
-        var paid = Regex.Match(site.Html, @"name=""(RepeaterOrder\$ctl\d+\$select1)"" />\s*" + billNo).Groups[1].Value;
-        site.Post(fields: [(paid, "on"), ("btnSubmit_OrderAdmin", "确认付款")]);
+        site.Post(fields: [.. bills.Select(bill => (Check(site, "select1", bill), "on")), ("btnSubmit_OrderAdmin", "确认付款")]);
         site.Post("lbSend");
-        var sent = Regex.Match(site.Html, @"name=""(RepeaterSend\$ctl\d+\$select2)"" />\s*" + billNo).Groups[1].Value;
-        Assert.NotEqual("", sent);
-        site.Post(fields: [(sent, "on"), ("btnSubmit_SendAdmin", "确认发货")]);
+        Assert.All(bills, bill => Assert.NotEqual("", Check(site, "select2", bill)));
+        site.Post(fields: [.. bills.Select(bill => (Check(site, "select2", bill), "on")), ("btnSubmit_SendAdmin", "确认发货")]);
         site.Post("lbSend");
         Assert.Contains("发货确认（", site.Html);
-        Assert.DoesNotMatch(@"select2"" />\s*" + billNo, site.Html);
+        Assert.All(bills, bill => Assert.Equal("", Check(site, "select2", bill)));
     }
 
     [Fact]
