@@ -45,7 +45,7 @@ public class ShoppingCart : PageBase
   //////////////////////////
   public void UpdateSelectedItemStatus()
   {
-    if (MyList.Items!=null)
+    if (MyList.Items!=null && MyList.Items.Count>0)
     status.Text = "迄今您共选择了 " + MyList.Items.Count.ToString() + " 件商品： <br>";
     else
     status.Text = "您没有选择商品！";
@@ -106,7 +106,8 @@ public class ShoppingCart : PageBase
       CheckBox Remove = (CheckBox) MyList.Items[i].FindControl("Remove");
       HtmlInputHidden ShoppingCartID = (HtmlInputHidden) MyList.Items[i].FindControl("ShoppingCartID");
 
-      int newQuantity = Int32.Parse(Quantity.Text);
+      int newQuantity;
+      if (!Int32.TryParse(Quantity.Text, out newQuantity) && !Remove.Checked) continue;
 
       //假如购物车里的产品减少.
       if (Remove.Checked || newQuantity == 0)

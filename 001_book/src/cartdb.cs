@@ -133,7 +133,7 @@ namespace book
         SqlDataAdapter myCommand = new SqlDataAdapter(
             "SELECT * FROM ShoppingCarts" + 
               " WHERE CustomerName=@customerName"+
-              " AND ProductCode=@productCode", 
+              " AND ProductCode=@productCode and BillNo=123456789", 
           myConnection);
         myCommand.SelectCommand.Parameters.AddWithValue("@customerName", customerName ?? "");
         myCommand.SelectCommand.Parameters.AddWithValue("@productCode", productCode ?? "");

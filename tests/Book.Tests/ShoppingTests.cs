@@ -58,8 +58,10 @@ public class ShoppingTests
         site.Post(fields: [("MyList$ctl00$Remove", "on"), ("MyList$ctl01$Quantity", "3"), ("Button1", "重新计算")]);
         Assert.Contains("迄今您共选择了 1 件商品", site.Html);
         Assert.Contains("￥174.00", site.Html);
+        site.Post(fields: [("MyList$ctl00$Quantity", ""), ("Button1", "重新计算")]);
+        Assert.Contains("￥174.00", site.Html);
         site.Post(fields: [("MyList$ctl00$Quantity", "0"), ("Button1", "重新计算")]);
-        Assert.Contains("迄今您共选择了 0 件商品", site.Html);
+        Assert.Contains("您没有选择商品！", site.Html);
     }
 
     [Fact]
@@ -108,7 +110,8 @@ public class ShoppingTests
         Assert.NotEqual("", billNo);
         Assert.Contains("<td>58.00</td>", site.Html);
         Assert.Contains("北京路1号", site.Html);
-        Assert.Contains("迄今您共选择了 0 件商品", site.Get("/book/ShoppingCart.aspx"));
+        Assert.Contains("您没有选择商品！", site.Get("/book/ShoppingCart.aspx"));
+        Assert.Contains("迄今您共选择了 1 件商品", site.Get("/book/ShoppingCart.aspx?ProductCode=C002"));
         Assert.Contains("<td>" + billNo + "</td>", site.Get("/book/page2.aspx"));
         site.Get("/book/secure/payment.aspx");
         Assert.Contains("付款方式", site.Html);
@@ -129,7 +132,7 @@ public class ShoppingTests
         var site = CheckedOut();
         site.Post(fields: [("btnCancel", "取消")]);
         Assert.EndsWith("/book/index.aspx", site.Url.AbsolutePath);
-        Assert.Contains("迄今您共选择了 0 件商品", site.Get("ShoppingCart.aspx"));
+        Assert.Contains("您没有选择商品！", site.Get("ShoppingCart.aspx"));
     }
 
     [Fact]
@@ -163,7 +166,7 @@ public class ShoppingTests
         site.Get("ShoppingCart.aspx?ProductCode=L002");
         site.Get("index.aspx?Abandon=1");
         Assert.Contains("登录 / 注册", site.Get("index.aspx"));
-        Assert.Contains("迄今您共选择了 0 件商品", SignedIn(name).Get("ShoppingCart.aspx"));
+        Assert.Contains("您没有选择商品！", SignedIn(name).Get("ShoppingCart.aspx"));
     }
 
     [Fact]
@@ -174,7 +177,7 @@ public class ShoppingTests
         site.Post("signInOutMsg");
         Assert.EndsWith("/book/index.aspx", site.Url.AbsolutePath);
         Assert.Contains("登录 / 注册", site.Html);
-        Assert.Contains("迄今您共选择了 0 件商品", SignedIn(name).Get("ShoppingCart.aspx"));
+        Assert.Contains("您没有选择商品！", SignedIn(name).Get("ShoppingCart.aspx"));
         site.Post("signInOutMsg");
         Assert.EndsWith("/book/login.aspx", site.Url.AbsolutePath);
     }
