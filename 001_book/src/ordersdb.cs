@@ -89,6 +89,21 @@ namespace book
             }
         }
 
+        // Whether an order or a billed cart already has the given bill number
+        public bool BillNoExists(int BillNo) {
+            SqlConnection myConnection = 
+              new SqlConnection(m_ConnectionString);
+            SqlDataAdapter myCommand = new SqlDataAdapter(
+                "SELECT BillNo FROM Orders WHERE BillNo=@BillNo" +
+                " UNION SELECT BillNo FROM ShoppingCarts WHERE BillNo=@BillNo", 
+                myConnection);
+            myCommand.SelectCommand.Parameters.AddWithValue("@BillNo", BillNo);
+
+            DataSet myDataSet = new DataSet();
+            myCommand.Fill(myDataSet, "orders");   
+            return myDataSet.Tables[0].Rows.Count > 0;
+        }
+
         public void DeleteOrdersForCustomer(string customerName) {
             string strSQL = "Delete from Orders where CustomerName =" + 
                      "@customerName";

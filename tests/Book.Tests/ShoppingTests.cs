@@ -123,6 +123,7 @@ public class ShoppingTests
         var site = CheckedOut();
         site.Post(fields: [("txtAddress", "北京路1号"), ("txtPostalcode", "100000"), ("btnConfirm", "确认订单")]);
         Assert.Contains("alert('信息填写不完整！')", site.Html);
+        Assert.Contains("总金额：<b>￥58.00", site.Html);
         Assert.EndsWith("/book/secure/Checkout.aspx", site.Url.AbsolutePath);
     }
 

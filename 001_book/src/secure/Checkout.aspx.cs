@@ -34,6 +34,8 @@ namespace book
         // Refresh cart if required
         if(!Page.IsPostBack)
           PopulateShoppingCartList();
+        else
+          fTotal = cart.GetOrderValueForCart(GetCustomerID());
         // Update status label
         status.Text = "请确认您所要购买的以下商品：";
     }
@@ -154,6 +156,7 @@ namespace book
 
         Random random = new Random();
         int BillNo = random.Next(100000,999999);
+        while (order.BillNoExists(BillNo)) BillNo = random.Next(100000,999999);
         string ordered = System.DateTime.Now.ToString("yyyyMMdd");
         order.AddNewOrder(BillNo, GetCustomerID(), 
                   ordered, fTotal, this.txtAddress.Text, this.txtPostalcode.Text,this.txtPhone.Text,email,remark);
@@ -164,11 +167,11 @@ namespace book
         parameter ="BillNo="+BillNo.ToString();
         parameter=parameter+"&Amount="+fTotal.ToString();
         parameter=parameter+"&Date="+ordered;
-        parameter=parameter+"&address="+this.txtAddress.Text;
-        parameter=parameter+"&post="+this.txtPostalcode.Text;
-        parameter=parameter+"&phone="+this.txtPhone.Text;
-        parameter=parameter+"&email="+email;
-        parameter=parameter+"&remark="+remark;
+        parameter=parameter+"&address="+Server.UrlEncode(this.txtAddress.Text);
+        parameter=parameter+"&post="+Server.UrlEncode(this.txtPostalcode.Text);
+        parameter=parameter+"&phone="+Server.UrlEncode(this.txtPhone.Text);
+        parameter=parameter+"&email="+Server.UrlEncode(email);
+        parameter=parameter+"&remark="+Server.UrlEncode(remark);
 
         Response.Redirect("confirmed.aspx?"+parameter);
         }
