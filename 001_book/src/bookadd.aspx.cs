@@ -88,7 +88,7 @@ namespace book
 			string strsql="select * from Products where ProductType=@ProductType order by ProductIntroductionDate desc";
 			SqlConnection conn=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["connectionString"]);
 			SqlDataAdapter mycommand=new SqlDataAdapter(strsql,conn);
-			mycommand.SelectCommand.Parameters.Add(new SqlParameter("@ProductType", ddlcataselect.SelectedItem.Value));
+			mycommand.SelectCommand.Parameters.Add(new SqlParameter("@ProductType", ddlcataselect.SelectedValue));
 			DataSet ds=new DataSet();
 			mycommand.Fill(ds);
 			Datagrid_oldbookAdmin.DataSource=ds;
@@ -201,8 +201,9 @@ namespace book
 					{
 						newsimage.PostedFile.SaveAs(filename);
 					}
-					catch
+					catch (Exception x)
 					{
+						Response.Redirect("Error.aspx?error="+x.Message);
 					}
 				}
 
@@ -392,6 +393,7 @@ namespace book
 		private void ddlcataselect_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			Datagrid_oldbookAdmin.SelectedIndex=0;
+			Datagrid_oldbookAdmin.CurrentPageIndex=0;
 			this.BindDatagrid_oldbookAdmin();
 		}
 

@@ -105,6 +105,23 @@ public class AdminTests
     }
 
     [Fact]
+    public void BookListOfAnotherCategoryStartsAtItsFirstPage()
+    {
+        var name = "K" + Guid.NewGuid().ToString("N")[..8];
+        var site = BookAdmin("lbCategory");
+        site.Post(fields: [("txtCataAdd", name), ("btnCataAdd", "添加分类")]);
+        site.Post("lbRefresh");
+        for (var i = 0; i < 11; i++)
+            site.Post(fields: [("txtProductCode", name + i), ("ddlCata", name), ("txtProductName", "书" + i), ("btnBookAdd", "添加")]);
+        site.Post("lboldbook");
+        site.Post("ddlcataselect", [("ddlcataselect", name)]);
+        site.Post(Link(site, "&gt;"));
+        Assert.Single(Regex.Matches(site.Html, "<td>" + name + @"\d+</td>"));
+        site.Post("ddlcataselect", [("ddlcataselect", "Literature")]);
+        Assert.Contains("唐诗选读", site.Html);
+    }
+
+    [Fact]
     public void CategoryIsAddedRenamedAndDeleted()
     {
         var name = "K" + Guid.NewGuid().ToString("N")[..8];
