@@ -20,7 +20,7 @@ namespace book
 			if (!IsPostBack)
 			{
 				//从查询字符集的productType参数中获得产品种类
-				string prdtType = Request.Params["ProductType"].ToString();
+				string prdtType = Request.Params["ProductType"] ?? "";
 							
 				//把CatalogueSectionImage置换为相应的pdtype图片
 				//Images subdirectory

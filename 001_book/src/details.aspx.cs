@@ -20,12 +20,13 @@ namespace book
 			DataSet ds;
 
 			productsdb pdb = new productsdb(getConnStr());
-			ds = pdb.GetProduct(Request.QueryString["ProductCode"].ToString());
+			ds = pdb.GetProduct(Request.QueryString["ProductCode"] ?? "");
 
 			//用产品信息填充DataList控制器
 			MyList.DataSource = ds;
 			MyList.DataBind();
-			SectionTitle.InnerHtml = "<font color=#660000 size=3>《" + (string) ds.Tables[0].Rows[0]["ProductName"] + "》</font> ";
+			if (ds.Tables[0].Rows.Count > 0)
+				SectionTitle.InnerHtml = "<font color=#660000 size=3>《" + (string) ds.Tables[0].Rows[0]["ProductName"] + "》</font> ";
 		}
 		#endregion 
 
