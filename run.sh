@@ -32,12 +32,12 @@ wait_port() {
     echo "port $1 did not open" >&2; return 1
 }
 
-dotnet stubs/sqlserver/bin/Debug/net10.0/sqlserver.dll .run/book.db 001_book/db/schema.sql 001_book/db/seed.sql &
+dotnet stubs/sqlserver/bin/Debug/net10.0/sqlserver.dll .run/book.db book/db/schema.sql book/db/seed.sql &
 pids+=($!)
 wait_port 1433
-LANG=zh_CN.UTF-8 fastcgi-mono-server4 /applications=/book:"$root/001_book/src" /socket=tcp:127.0.0.1:9001 >.run/fastcgi.log 2>&1 &
+LANG=zh_CN.UTF-8 fastcgi-mono-server4 /applications=/book:"$root/book/src" /socket=tcp:127.0.0.1:9001 >.run/fastcgi.log 2>&1 &
 pids+=($!)
-nginx -p "$root/.run/" -c "$root/001_book/nginx.conf" &
+nginx -p "$root/.run/" -c "$root/book/nginx.conf" &
 pids+=($!)
 wait_port 9001
 wait_port 8080

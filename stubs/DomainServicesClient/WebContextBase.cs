@@ -1,5 +1,5 @@
 // Stand-in for WebContextBase of the browser plug-in runtime's client framework, which no registry serves:
-// only the members that 002_comic/src/comic.g.cs calls.
+// only the members that comic/src/comic.g.cs calls.
 namespace System.ServiceModel.DomainServices.Client.ApplicationServices
 {
     public abstract class WebContextBase
