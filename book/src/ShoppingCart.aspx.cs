@@ -32,7 +32,7 @@ public class ShoppingCart : PageBase
   if (!Page.IsPostBack)
   {
     if (Request.Params["ProductCode"]!=null)
-      cart.AddShoppingCartItem(GetCustomerID(), Request.Params["ProductCode"].ToString());
+      cart.AddShoppingCartItem(GetCustomerID(), Request.Params["ProductCode"]);
 
     //根据Sessionid填充数据
     PopulateShoppingCartList();
@@ -94,8 +94,6 @@ public class ShoppingCart : PageBase
   public void UpdateShoppingCartDatabase()
   {
 
-    //连接产品库
-    productsdb productdb = new productsdb(getConnStr());
     //连接购物车库
     cartdb cart = new cartdb(getConnStr());
 

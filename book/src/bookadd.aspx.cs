@@ -97,7 +97,7 @@ namespace book
 
 		private string htmlencode(string str)
 		{
-			string str2=Server.HtmlEncode(str).ToString();
+			string str2=Server.HtmlEncode(str);
 			str2=str2.Replace(	Convert.ToChar(13).ToString() , "<br>");
 			return str2.Replace("'","’");
 		}

@@ -298,7 +298,6 @@ namespace book {
 		{
 			if(txtCoNo_Now.Text!=null && txtCoNo_Now.Text.Length>0)
 			{
-				HttpApplication MyApp=new HttpApplication();
 				Application["CoNo"]= txtCoNo_Now.Text;
 				txtCoNo_Old.Text = txtCoNo_Now.Text;
 				txtCoNo_Now.Text ="";

@@ -59,7 +59,7 @@ namespace book {
 				
 				connection.Open();
 				
-				SqlDataReader read=(SqlDataReader)myCommand.ExecuteReader();
+				SqlDataReader read=myCommand.ExecuteReader();
 				if(read.Read())
 				{
 					int super=read.GetInt32(0);

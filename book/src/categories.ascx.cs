@@ -10,8 +10,6 @@ namespace book {
       protected System.Web.UI.WebControls.DataList CategoryList;
     private void Page_Load(object sender, System.EventArgs e)
     {
-        string connectionString = getConnStr();
-
         // Populate the Categories list
         productsdb product = new productsdb(getConnStr());
         CategoryList.DataSource = product.GetProductCategories();

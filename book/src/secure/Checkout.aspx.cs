@@ -56,7 +56,6 @@ namespace book
     public void UpdateShoppingCartDatabase()
     {
         // Process each item in shopping cart
-        productsdb product = new productsdb(getConnStr());
         cartdb cart = new cartdb(getConnStr());
         DataTable customerItems =
             cart.GetShoppingCartItems(GetCustomerID()).Tables[0];
@@ -93,7 +92,6 @@ namespace book
 
     // This function populates the Shopping cart displayed on screen...
     public void PopulateShoppingCartList() {
-        productsdb product = new productsdb(getConnStr());
         cartdb cart = new cartdb(getConnStr());
         DataSet cartDataSet = cart.GetShoppingCartItems(GetCustomerID());
         MyList.DataSource = cartDataSet;
@@ -184,7 +182,6 @@ namespace book
 
     private void btnCancel_Click(object sender, System.EventArgs e)
     {
-        productsdb product = new productsdb(getConnStr());
         cartdb cart = new cartdb(getConnStr());
         cart.ResetShoppingCart(GetCustomerID());
         Response.Redirect("/book/index.aspx");

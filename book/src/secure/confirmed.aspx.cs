@@ -71,7 +71,6 @@ namespace book
     {
             if (this.Context.User.Identity.Name!="") 
             {
-                cartdb cart = new cartdb(System.Configuration.ConfigurationSettings.AppSettings["connectionString"]);
                 ordersdb order = new ordersdb(System.Configuration.ConfigurationSettings.AppSettings["connectionString"]);
                 order.UpdateOrderForCustomer(GetCustomerID());
                 FormsAuthentication.SignOut();

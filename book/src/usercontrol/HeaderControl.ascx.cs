@@ -43,7 +43,6 @@ namespace book.usercontrol {
         {
             if (this.Context.User.Identity.Name!="") 
             {
-                cartdb cart = new cartdb(ConfigurationSettings.AppSettings["connectionString"]);
                 ordersdb order = new ordersdb(ConfigurationSettings.AppSettings["connectionString"]);
                 order.UpdateOrderForCustomer(GetCustomerID());
                 FormsAuthentication.SignOut();
