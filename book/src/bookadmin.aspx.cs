@@ -137,11 +137,11 @@ namespace book {
 					string str_getdetail="select BillNo,Ordered,TotalValue,email,phone,address,postalcode,remark,CustomerName from orders where id="+keyValue;
 					
 					SqlConnection con=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["connectionString"]);
-					SqlCommand max_idReader=new SqlCommand(str_getdetail,con);
+					SqlCommand detailCommand=new SqlCommand(str_getdetail,con);
 					try
 					{
 						con.Open();
-						SqlDataReader result=max_idReader.ExecuteReader();
+						SqlDataReader result=detailCommand.ExecuteReader();
 						if(result.Read())
 						{
 							orderdetail.Visible=true;

@@ -64,7 +64,7 @@ namespace book
 
         string stored = ((string)myDataSet.Tables[0].Rows[0]["Password"]).Trim();
         byte[] salt = new byte[16];
-        Array.Copy(Convert.FromBase64String(stored), salt, 16);
+        Array.Copy(Convert.FromBase64String(stored), salt, salt.Length);
         return (string.Compare(HashPassword(password, salt), stored) == 0);
     }
 
@@ -72,7 +72,7 @@ namespace book
     static string HashPassword(string password, byte[] salt) {
         byte[] saltAndHash = new byte[36];
         salt.CopyTo(saltAndHash, 0);
-        new Rfc2898DeriveBytes(password.Trim(), salt, 10000).GetBytes(20).CopyTo(saltAndHash, 16);
+        new Rfc2898DeriveBytes(password.Trim(), salt, 10000).GetBytes(20).CopyTo(saltAndHash, salt.Length);
         return Convert.ToBase64String(saltAndHash);
     }
     }

@@ -65,12 +65,12 @@ namespace book
               (TextBox)MyList.Items[i].FindControl("Quantity");
             CheckBox remove = 
               (CheckBox)MyList.Items[i].FindControl("Remove");
-            HtmlInputHidden productCode_ID =
+            HtmlInputHidden shoppingCartIDField =
               (HtmlInputHidden)MyList.Items[i].FindControl("ShoppingCartID");
 
             // Update quantity or delete record..
             int count = int.Parse(quantity.Text);
-            int shoppingCartID = int.Parse(productCode_ID.Value);
+            int shoppingCartID = int.Parse(shoppingCartIDField.Value);
             if (!ContainsCartItem(customerItems, shoppingCartID))
                 continue;
             if(remove.Checked || count==0)

@@ -62,12 +62,12 @@ namespace book
     /// </summary>
     private void InitializeComponent()
     {    
-        this.btnOut.ServerClick += new System.EventHandler(this.lbOut_Click);
+        this.btnOut.ServerClick += new System.EventHandler(this.btnOut_Click);
         this.Load += new System.EventHandler(this.Page_Load);
     }
     #endregion
 
-    public void lbOut_Click(object sender, System.EventArgs e)
+    public void btnOut_Click(object sender, System.EventArgs e)
     {
             if (this.Context.User.Identity.Name!="") 
             {
